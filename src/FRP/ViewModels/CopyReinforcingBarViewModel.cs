@@ -113,7 +113,7 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
                     {
                         if (CopyDetailValidation())
                         {
-                            TryClose(true);
+                            TryCloseAsync(true);
                         }
                         // Return either way; "#5" would fail the plain number parse below and show
                         // a second warning.
@@ -129,13 +129,13 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
             }
             if (CopyDetailValidation())
             {
-                TryClose(true);
+                TryCloseAsync(true);
             }
         }
 
         public void OnCancel()
         {
-            TryClose(false);
+            TryCloseAsync(false);
         }
         #endregion View Events handlers
 

@@ -23,5 +23,15 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
         {
             _windowManager = windowManager;
         }
+
+        public void OnOk()
+        {
+            TryCloseAsync(true);
+        }
+
+        public void OnCancel()
+        {
+            TryCloseAsync(false);
+        }
     }
 }

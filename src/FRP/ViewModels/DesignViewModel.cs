@@ -6,7 +6,6 @@ using System.Linq;
 
 using Caliburn.Micro;
 using System.IO;
-using FRPDesign_Demo.UI.ViewModels;
 using FRPDesign_Demo.UI.Helper;
 
 namespace FRPDesign_Demo.UI.FRP.ViewModels
@@ -130,7 +129,7 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
         #endregion Custom Methods
         /// <summary>
         /// Rebuilds the stirrup size list from the rebar database file. It keeps only lines that
-        /// have a '#', have no '*', and have exactly three comma-separated fields, and adds the
+        /// have a '#', have no '*', and have exactly four comma-separated fields, and adds the
         /// trimmed first field.
         /// </summary>
         private void PopulateStirrupSizeComboBox()
@@ -150,7 +149,7 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
                         if (!s.Contains("*") && s.Contains("#"))
                         {
                             string[] testLine = s.Split(',');
-                            if (testLine.Length == 3)
+                            if (testLine.Length == 4)
                             {
                                 StirrupSizeCombo.Add(testLine[0].Trim());
                             }

@@ -1,6 +1,5 @@
 using Caliburn.Micro;
 using FRPDesign_Demo.UI.Source;
-using FRPDesign_Demo.UI.ViewModels;
 using FRPDesign_Demo.UI.Helper;
 using System.ComponentModel.Composition;
 

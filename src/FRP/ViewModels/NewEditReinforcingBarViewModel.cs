@@ -283,13 +283,13 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
 
             if (NewEditValidation())
             {
-                TryClose(true);
+                TryCloseAsync(true);
             }
         }
 
         public void OnCancel()
         {
-            TryClose(false);
+            TryCloseAsync(false);
         }
         #endregion View Events handlers
 

@@ -16,7 +16,7 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
     /// window manager supplied to the constructor.
     /// </summary>
     [Export(typeof(ReinforcingBarDataBaseViewModel))]
-    public class ReinforcingBarDataBaseViewModel : Screen
+    public class ReinforcingBarDataBaseViewModel : Caliburn.Micro.Screen
     {
         readonly IWindowManager _windowManager;
         public FRPDesignApp theApp { get; set; }
@@ -234,7 +234,7 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
                     }
                     // The dialog closes with true only after the file has been rewritten. If the
                     // file did not exist, nothing is written and the dialog stays open.
-                    TryClose(true);
+                    TryCloseAsync(true);
                 }
             }
             catch (Exception ex)
@@ -245,7 +245,7 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
 
         public void OnCancel()
         {
-            TryClose(false);
+            TryCloseAsync(false);
         }
 
 
