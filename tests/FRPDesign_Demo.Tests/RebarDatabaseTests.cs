@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -26,6 +27,14 @@ namespace FRPDesign_Demo.Tests
             Assert.Same(database.RebarModelList[0], database.SelectedRebarModelList);
             var bar = database.RebarModelList[1];
             Assert.Equal(new object[] { 4, "0.5", "0.2", "0.668" }, new object[] { bar.Rebar, bar.RebarDimeter, bar.RebarArea, bar.RebarWeight });
+        }
+
+        [Fact]
+        public void Load_ReadsTheRebarFileShippedBesideTheProgram()
+        {
+            var database = LoadDatabase(File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Rebar.dat")));
+
+            Assert.Equal("#2 #3 #4 #5 #6 #7 #8 #9 #10 #11", Sizes(database));
         }
 
         [Fact]
