@@ -8,7 +8,6 @@ namespace Caliburn.Micro
     public abstract class BootstrapperBase
     {
         readonly bool useApplication;
-        bool isInitialized;
 
         protected BootstrapperBase(bool useApplication = true)
         {
@@ -17,9 +16,6 @@ namespace Caliburn.Micro
 
         public void Initialize()
         {
-            if (isInitialized)
-                return;
-            isInitialized = true;
             AssemblySource.Instance.Add(GetType().Assembly);
             PlatformProvider.Current = new XamlPlatformProvider();
             IoC.GetInstance = GetInstance;
