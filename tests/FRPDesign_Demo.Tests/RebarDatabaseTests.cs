@@ -18,6 +18,28 @@ namespace FRPDesign_Demo.Tests
             return LoadDatabase(Header, "#1, 0.1, 0.1, 0.1", "#2, 0.2, 0.2, 0.2", "#3, 0.3, 0.3, 0.3", "#4, 0.4, 0.4, 0.4", "#5, 0.5, 0.5, 0.5");
         }
 
+        // The New/Edit and Copy view models as NewBar, EditBar and CopyBar hand them on.
+        static NewEditReinforcingBarViewModel NewEditDialog(ReinforcingBarDataBaseViewModel database, bool isEdit)
+        {
+            return new NewEditReinforcingBarViewModel(null, isEdit) { RebarModelList = database.RebarModelList, SelectedReabrModelList = database.SelectedRebarModelList, theApp = database.theApp };
+        }
+
+        static CopyReinforcingBarViewModel CopyDialog(ReinforcingBarDataBaseViewModel database)
+        {
+            return new CopyReinforcingBarViewModel(null) { RebarModelList = database.RebarModelList, SelectedReabrModelList = database.SelectedRebarModelList };
+        }
+
+        static string[] Fields(RebarDbModel bar)
+        {
+            return new[] { bar.RebarSize, bar.RebarDimeter, bar.RebarArea, bar.RebarWeight };
+        }
+
+        // The Design tab's stirrup list reader, which RebarDatabase runs after the dialog's OK.
+        static void PopulateStirrupSizeComboBox(DesignViewModel design)
+        {
+            typeof(DesignViewModel).GetMethod("PopulateStirrupSizeComboBox", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(design, null);
+        }
+
         [Fact]
         public void Load_FillsTheGridSortedByBarNumberWithTheFirstBarSelected()
         {
@@ -26,7 +48,8 @@ namespace FRPDesign_Demo.Tests
             Assert.Equal("#3 #4 #10", Sizes(database));
             Assert.Same(database.RebarModelList[0], database.SelectedRebarModelList);
             var bar = database.RebarModelList[1];
-            Assert.Equal(new object[] { 4, "0.5", "0.2", "0.668" }, new object[] { bar.Rebar, bar.RebarDimeter, bar.RebarArea, bar.RebarWeight });
+            Assert.Equal(4, bar.Rebar);
+            Assert.Equal(new[] { "#4", "0.5", "0.2", "0.668" }, Fields(bar));
         }
 
         [Fact]
@@ -44,7 +67,7 @@ namespace FRPDesign_Demo.Tests
 
             Assert.Equal("#7", Sizes(database));
             var bar = database.RebarModelList[0];
-            Assert.Equal(new[] { "0.875", "0.6", "2" }, new[] { bar.RebarDimeter, bar.RebarArea, bar.RebarWeight });
+            Assert.Equal(new[] { "#7", "0.875", "0.6", "2" }, Fields(bar));
         }
 
         [Fact]
@@ -53,9 +76,8 @@ namespace FRPDesign_Demo.Tests
             var app = new FRPDesignApp { strRebarDataBaseFile = Path.Combine(Path.GetTempPath(), "missing", "Rebar.dat") };
             var database = new ReinforcingBarDataBaseViewModel(null) { theApp = app };
             var design = new DesignViewModel(null) { theApp = app };
-            var populate = typeof(DesignViewModel).GetMethod("PopulateStirrupSizeComboBox", BindingFlags.NonPublic | BindingFlags.Instance);
 
-            var texts = Answer("OK", () => { database.ReinforcingBarDataBaseViewLoaded(); populate.Invoke(design, null); });
+            var texts = Answer("OK", () => { database.ReinforcingBarDataBaseViewLoaded(); PopulateStirrupSizeComboBox(design); });
 
             Assert.Equal(2, texts.Count);
             Assert.StartsWith("Rebar Database file not found.", texts[0]);
@@ -67,7 +89,7 @@ namespace FRPDesign_Demo.Tests
         public void New_AddsTheBarTypedWithTheAreaDerivedFromTheDiameter()
         {
             var database = FiveBars();
-            var model = new NewEditReinforcingBarViewModel(null, false) { RebarModelList = database.RebarModelList, SelectedReabrModelList = database.SelectedRebarModelList, theApp = database.theApp };
+            var model = NewEditDialog(database, false);
             model.NewEditReinforcingBarViewLoaded();
             model.SizeEdit = "#8";
             model.DimeterEdit = "1";
@@ -77,7 +99,7 @@ namespace FRPDesign_Demo.Tests
             Assert.Empty(Answer("OK", model.OnOk));
 
             var bar = database.RebarModelList.Single(x => x.Rebar == 8);
-            Assert.Equal(new[] { "#8", "1", "0.785", "2.67" }, new[] { bar.RebarSize, bar.RebarDimeter, bar.RebarArea, bar.RebarWeight });
+            Assert.Equal(new[] { "#8", "1", "0.785", "2.67" }, Fields(bar));
         }
 
         [Fact]
@@ -85,7 +107,7 @@ namespace FRPDesign_Demo.Tests
         {
             var database = FiveBars();
             database.SelectedRebarModelList = database.RebarModelList[2];
-            var model = new NewEditReinforcingBarViewModel(null, true) { RebarModelList = database.RebarModelList, SelectedReabrModelList = database.SelectedRebarModelList, theApp = database.theApp };
+            var model = NewEditDialog(database, true);
             model.NewEditReinforcingBarViewLoaded();
 
             Assert.False(model.IsEnabledSizeEdit);
@@ -102,7 +124,7 @@ namespace FRPDesign_Demo.Tests
         {
             var database = LoadDatabase(Header, "#1, 0.1, 0.1, 0.1", "#2, 0.2, 0.2, 0.2", "#5, 0.5, 0.5, 0.5");
             database.SelectedRebarModelList = database.RebarModelList[1];
-            var model = new CopyReinforcingBarViewModel(null) { RebarModelList = database.RebarModelList, SelectedReabrModelList = database.SelectedRebarModelList };
+            var model = CopyDialog(database);
             model.CopyReinforcingBarViewLoaded();
 
             Assert.Equal("#2", model.FromSizeEdit);
@@ -110,7 +132,7 @@ namespace FRPDesign_Demo.Tests
             Assert.Empty(Answer("OK", model.OnOk));
 
             var copy = database.RebarModelList.Single(x => x.Rebar == 3);
-            Assert.Equal(new[] { "#3", "0.2", "0.2", "0.2" }, new[] { copy.RebarSize, copy.RebarDimeter, copy.RebarArea, copy.RebarWeight });
+            Assert.Equal(new[] { "#3", "0.2", "0.2", "0.2" }, Fields(copy));
         }
 
         [Fact]
@@ -156,7 +178,7 @@ namespace FRPDesign_Demo.Tests
             reloaded.ReinforcingBarDataBaseViewLoaded();
             Assert.Equal("#1 #2 #3 #4", Sizes(reloaded));
             var design = new DesignViewModel(null) { theApp = database.theApp };
-            typeof(DesignViewModel).GetMethod("PopulateStirrupSizeComboBox", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(design, null);
+            PopulateStirrupSizeComboBox(design);
             Assert.Equal(new[] { "#1", "#2", "#3", "#4" }, design.StirrupSizeCombo);
         }
 
@@ -197,7 +219,7 @@ namespace FRPDesign_Demo.Tests
         public void NewOk_RefusesEachMissingInvalidOrUsedField(string size, string diameter, string weight, string area, string warning)
         {
             var database = FiveBars();
-            var model = new NewEditReinforcingBarViewModel(null, false) { RebarModelList = database.RebarModelList, theApp = database.theApp };
+            var model = NewEditDialog(database, false);
             model.NewEditReinforcingBarViewLoaded();
             model.SizeEdit = size;
             model.DimeterEdit = diameter;
@@ -218,7 +240,7 @@ namespace FRPDesign_Demo.Tests
         public void CopyOk_RefusesAMissingInvalidOrUsedSize(string size, string warning)
         {
             var database = FiveBars();
-            var model = new CopyReinforcingBarViewModel(null) { RebarModelList = database.RebarModelList, SelectedReabrModelList = database.SelectedRebarModelList };
+            var model = CopyDialog(database);
             model.ToSizeEdit = size;
 
             Assert.Equal(new[] { warning }, Answer("OK", model.OnOk));
