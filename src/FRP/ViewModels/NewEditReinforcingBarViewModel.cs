@@ -223,15 +223,14 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
             if (SizeEdit.Trim().Contains("#"))
             {
                 // Same '#' rule as the copy dialog: "#5" splits into "" and "5" and parses to 5.
+                // A typed size with more than one '#' is refused; in edit mode the size is locked
+                // and the bar keeps the number it was loaded with.
                 string[] value = SizeEdit.Trim().Split('#');
-                if (value.Length == 2)
+                if (value.Length == 2 ? !int.TryParse(value[1], out NewBarsize) : !IsEdit)
                 {
-                    if (!int.TryParse(value[1], out NewBarsize))
-                    {
-                        CommonFunctions.MessageBox("Invalid to Reinforcing bar size!", GlobalVariables.MsgCaption, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
-                        FocusSizeEdit = true;
-                        return;
-                    }
+                    CommonFunctions.MessageBox("Invalid to Reinforcing bar size!", GlobalVariables.MsgCaption, System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
+                    FocusSizeEdit = true;
+                    return;
                 }
             }
             else
