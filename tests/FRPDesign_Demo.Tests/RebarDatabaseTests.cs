@@ -194,6 +194,18 @@ namespace FRPDesign_Demo.Tests
         }
 
         [Fact]
+        public void Reset_WithoutDefaultRebarBesideTheProgramKeepsTheFile()
+        {
+            var database = FiveBars();
+            Assert.False(File.Exists(System.Windows.Forms.Application.StartupPath + "/DefaultRebar.dat"));
+
+            Assert.Contains("DefaultRebar.dat", Assert.Single(Answer("OK", database.ResetBar)));
+
+            Assert.Equal(6, File.ReadAllLines(database.theApp.strRebarDataBaseFile).Length);
+            Assert.Equal("#1 #2 #3 #4 #5", Sizes(database));
+        }
+
+        [Fact]
         public void EditCopyAndDelete_WithNothingSelectedWarn()
         {
             var database = FiveBars();
@@ -209,6 +221,7 @@ namespace FRPDesign_Demo.Tests
         [InlineData("", "1", "1", "1", "You must enter a Reinforcing bar size!")]
         [InlineData("#x", "1", "1", "1", "Invalid to Reinforcing bar size!")]
         [InlineData("x", "1", "1", "1", "Invalid to Reinforcing bar size!")]
+        [InlineData("##9", "1", "1", "1", "Invalid to Reinforcing bar size!")]
         [InlineData("#9", "", "1", "1", "You must enter a Reinforcing bar Diameter!")]
         [InlineData("#9", "1", "", "1", "You must enter a Reinforcing bar Weight!")]
         [InlineData("#9", "x", "1", "1", "Invalid to Reinforcing bar Diameter!")]

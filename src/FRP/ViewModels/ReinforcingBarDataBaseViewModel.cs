@@ -174,14 +174,15 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
             {
                 // The reset only runs when a database file already exists. It is replaced by
                 // DefaultRebar.dat from the startup folder, copied line by line with surrounding
-                // whitespace trimmed, and then reloaded into the grid.
+                // whitespace trimmed, and then reloaded into the grid. DefaultRebar.dat is opened
+                // first, so when it cannot be read the database file is left as it was.
                 if (File.Exists(theApp.strRebarDataBaseFile))
                 {
-                    File.Delete(theApp.strRebarDataBaseFile);
-
-                    using (StreamWriter m_stream = new StreamWriter(theApp.strRebarDataBaseFile))
+                    using (StreamReader stream = File.OpenText(Application.StartupPath.ToString()+"\\DefaultRebar.dat"))
                     {
-                        using (StreamReader stream = File.OpenText(Application.StartupPath.ToString()+"\\DefaultRebar.dat"))
+                        File.Delete(theApp.strRebarDataBaseFile);
+
+                        using (StreamWriter m_stream = new StreamWriter(theApp.strRebarDataBaseFile))
                         {
                             string strBuffer = string.Empty;
                             while (!stream.EndOfStream)

@@ -26,7 +26,7 @@ namespace FRPDesign_Demo.Helper
             string strError;
             foreach (System.Diagnostics.StackFrame sf in frame)
             {
-                strError = string.Format("File Name: {0}\n Method: {1}\n(Line: {2}, Column: {3})\nMessage: {4}", sf.GetFileName(), sf.GetMethod().Name, sf.GetFileLineNumber(), sf.GetFileColumnNumber(), ex.Message);
+                strError = string.Format("File Name: {0}\n Method: {1}\n(Line: {2}, Column: {3})\nMessage: {4}", sf.GetFileName(), sf.GetMethod()?.Name, sf.GetFileLineNumber(), sf.GetFileColumnNumber(), ex.Message);
                 System.Console.WriteLine(strError);
                 // Only the first frame that has file line and column data is shown to the user,
                 // then the loop stops. All frames up to that one are still written to the console.
