@@ -16,16 +16,16 @@ namespace FRPDesign_Demo.UI.Source
         public void RemoveTrailingZeroes(ref string strBuffer)
         {
             int indexCharacterZero = -1;
-            int indexRZeroChar = -1;
+            int indexDotChar = -1;
             int indexNextChar = -1;
             int indexLastChar = 0;
             int length = 0;
             // Text without '.' is left unchanged, which also covers the empty string.
             if (!strBuffer.Contains('.')) return;
-            indexRZeroChar = strBuffer.LastIndexOf('.');
+            indexDotChar = strBuffer.LastIndexOf('.');
             // Only trims when the last '.' comes after the last '='. For example, "1.5=2" is left
             // as is.
-            if (indexRZeroChar < strBuffer.LastIndexOf('=')) return;
+            if (indexDotChar < strBuffer.LastIndexOf('=')) return;
             while (strBuffer.Length > 0)
             {
                 length = strBuffer.Length;
@@ -55,9 +55,9 @@ namespace FRPDesign_Demo.UI.Source
                     // If the zeroes were removed right up to the dot and another zero remains
                     // earlier, the dot is cut here. For example, "10.0" becomes "10." and then
                     // "10".
-                    if ((indexCharacterZero < indexRZeroChar) && indexNextChar == (indexRZeroChar + 1))
+                    if ((indexCharacterZero < indexDotChar) && indexNextChar == (indexDotChar + 1))
                     {
-                        strBuffer = strBuffer.Remove(indexRZeroChar);
+                        strBuffer = strBuffer.Remove(indexDotChar);
                         break;
                     }
                     else break;

@@ -1,7 +1,7 @@
 namespace FRPDesign_Demo.UI.FRP.Enum
 {
     /// <summary>
-    /// Declared in the Enum namespace though the file sits under Model; Glass is 0, the default.
+    /// Glass is 0, the default.
     /// </summary>
     public enum FiberMaterialType
     {

@@ -11,7 +11,7 @@ using FRPDesign_Demo.UI.Helper;
 namespace FRPDesign_Demo.UI.FRP.ViewModels
 {
     /// <summary>
-    /// Design_View contain all input and output parameter related design properites
+    /// DesignView contain all input and output parameter related design properites
     /// </summary>
     [Export(typeof(DesignViewModel))]
     public class DesignViewModel : Screen
@@ -34,7 +34,7 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
         #endregion Fields
         #region Constructors
         /// <summary>
-        /// Design_View Constructor Implementation 
+        /// DesignViewModel Constructor Implementation 
         /// </summary>
         [ImportingConstructor]
         public DesignViewModel(IWindowManager windowManager)

@@ -6,7 +6,7 @@ using System.ComponentModel.Composition;
 namespace FRPDesign_Demo.UI.FRP.ViewModels
 {
     /// <summary>
-    /// File_View.xaml contain File Related Design including newfile,openfile,print,savefile.
+    /// FileView.xaml contain File Related Design including newfile,openfile,print,savefile.
     /// </summary>
     [Export(typeof(FileViewModel))]
     public class FileViewModel : Screen
@@ -24,8 +24,8 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
         }
 
         /// <summary>
-        /// File_View Constructor Implementation .
-        /// There is no Task in File_View Constructor
+        /// FileViewModel Constructor Implementation .
+        /// There is no Task in FileViewModel Constructor
         /// </summary>
         [ImportingConstructor]
         public FileViewModel(IWindowManager windowManager)

@@ -6,7 +6,7 @@ using System.ComponentModel.Composition;
 namespace FRPDesign_Demo.UI.FRP.ViewModels
 {
     /// <summary>
-    /// Geometry_View.xaml the "design and check" screen that is used exclusively 
+    /// GeometryView.xaml the "design and check" screen that is used exclusively 
     /// to  enter and change the geometry of an existing shape,
     /// </summary>
     [Export(typeof(GeometryViewModel))]
@@ -20,12 +20,12 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
         public FRPDesignApp theApp { get; set; }
         private readonly IWindowManager _windowManager;
         private int _selectedcmbMaxBeamDeflection;
-        private IObservableCollection<int> _rightEndSupportComboBox;
+        private IObservableCollection<int> _cmbMaxBeamDeflection;
 
         #endregion Fields
 
         /// <summary>
-        /// Geometry_View Constructor Implementation.
+        /// GeometryViewModel Constructor Implementation.
         /// In this Cosntructor cmbMaxBeamDeflection is hard coded with values 180, 240, 360, 480
         /// </summary>
         [ImportingConstructor]
@@ -55,9 +55,8 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
         /// </summary>
         public IObservableCollection<int> cmbMaxBeamDeflection
         {
-            // The backing field has a different name, but it does hold the deflection list.
-            get { return _rightEndSupportComboBox; }
-            set { _rightEndSupportComboBox = value; NotifyOfPropertyChange(() => cmbMaxBeamDeflection); }
+            get { return _cmbMaxBeamDeflection; }
+            set { _cmbMaxBeamDeflection = value; NotifyOfPropertyChange(() => cmbMaxBeamDeflection); }
         }
         #endregion Input Region
     }

@@ -5,7 +5,7 @@ using System.ComponentModel.Composition;
 namespace FRPDesign_Demo.UI.FRP.ViewModels
 {
     /// <summary>
-    /// The "Loads_View.xaml" screen is used to describe the loads to be placed on the beam defined by the Geometry_View.xaml screen.
+    /// The "LoadsView.xaml" screen is used to describe the loads to be placed on the beam defined by the GeometryView.xaml screen.
     /// </summary>
     [Export(typeof(LoadsViewModel))]
     public class LoadsViewModel : Screen
@@ -20,7 +20,7 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
 
         #region Constructors
         /// <summary>
-        /// Loads_View Constructor Implementation
+        /// LoadsViewModel Constructor Implementation
         /// </summary>
         [ImportingConstructor]
         public LoadsViewModel(IWindowManager windowManager)

@@ -6,7 +6,7 @@ using System.ComponentModel.Composition;
 namespace FRPDesign_Demo.UI.FRP.ViewModels
 {
     /// <summary>
-    /// View_View.xaml lists the results of the design.
+    /// ViewView.xaml lists the results of the design.
     /// </summary>
     [Export(typeof(ViewViewModel))]
     public class ViewViewModel : Screen
@@ -20,7 +20,7 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
         #endregion Fields
         #region Constructors
         /// <summary>
-        /// View_View Constructor Implementation 
+        /// ViewViewModel Constructor Implementation 
         /// </summary>
         [ImportingConstructor]
         public ViewViewModel(IWindowManager windowManager)

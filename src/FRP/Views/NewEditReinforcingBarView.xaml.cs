@@ -11,7 +11,7 @@ namespace FRPDesign_Demo.UI.FRP.Views
         public NewEditReinforcingBarView()
         {
             // InitializeComponent must run before anything touches the named controls such as
-            // SizeBox, since it builds them from the XAML.
+            // SizeEdit, since it builds them from the XAML.
             this.InitializeComponent();
            
         }
