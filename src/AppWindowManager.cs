@@ -26,10 +26,9 @@ namespace FRPDesign_Demo.UI
 
             // Only a window whose title contains this text, case-sensitively, asks before closing;
             // every other window closes without a prompt.
-            if( w != null && w.Title.Contains("FRP Design Demo"))
+            if( w != null && w.Title.Contains(GlobalVariables.PrintVersion))
             {                
-                MessageBoxResult result = MessageBoxResult.Yes;
-                result = MessageBox.Show("Are you sure you want to exit FRP Design without save?", "Exit Program...", MessageBoxButton.YesNo, MessageBoxImage.Asterisk);
+                MessageBoxResult result = MessageBox.Show("Are you sure you want to exit FRP Design without save?", "Exit Program...", MessageBoxButton.YesNo, MessageBoxImage.Asterisk);
                 // Any answer but Yes cancels the close and leaves the window open.
                 if (result== MessageBoxResult.Yes)
                 {
@@ -38,7 +37,6 @@ namespace FRPDesign_Demo.UI
                 else
                     e.Cancel = true;
             }
-            return;
         }
 
     }

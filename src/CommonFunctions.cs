@@ -24,8 +24,7 @@ namespace FRPDesign_Demo.UI
             settings.WindowState = System.Windows.WindowState.Normal;
             var result = windowManager.ShowDialog(windowViewObject, null, settings);
 
-            bool ret = Convert.ToBoolean(result);
-            return ret;
+            return Convert.ToBoolean(result);
         }
 
         /// <summary>

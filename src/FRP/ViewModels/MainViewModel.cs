@@ -36,7 +36,7 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
         /// Loaded when the field is initialised. If the image is missing from the Graphics folder,
         /// construction fails.
         /// </summary>
-        Bitmap bmp = new Bitmap(Application.StartupPath.ToString() + "\\Graphics\\FRPDesign.png");
+        Bitmap bmp = new Bitmap(Application.StartupPath + "\\Graphics\\FRPDesign.png");
 
 
         /// <summary>
@@ -83,10 +83,10 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
             // One FRPDesignApp is created here and handed to every child view model, so they all
             // share one set of paths and state.
             theApp = new FRPDesignApp();
-            theApp.ProgramDirectory = Application.StartupPath.ToString();
+            theApp.ProgramDirectory = Application.StartupPath;
             // The rebar database path is fixed next to the executable. DesignViewModel reads it
             // whenever the stirrup list is reloaded.
-            theApp.strRebarDataBaseFile = Application.StartupPath.ToString() + "\\Rebar.dat";
+            theApp.strRebarDataBaseFile = Application.StartupPath + "\\Rebar.dat";
             this.FileViewModel = fileViewModel;
             // Every child's PropertyChanged goes to one handler, which filters by property name.
             this.FileViewModel.PropertyChanged += ViewModel_PropertyChanged;
@@ -142,15 +142,15 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
             int y = 0;
 
             //the scales
-            double wScale = (double)maximumWidth / (double)image.Width;
-            double hScale = (double)maximumHeight / (double)image.Height;
+            double wScale = (double)maximumWidth / image.Width;
+            double hScale = (double)maximumHeight / image.Height;
 
             //set the width and hright and the position with smallest scale
             double scale = wScale < hScale ? wScale : hScale;
-            height = (int)((double)image.Height * scale);
-            width = (int)((double)image.Width * scale);
-            x = (int)(((double)maximumWidth - ((double)image.Width * scale)) / 2.0);
-            y = (int)(((double)maximumHeight - ((double)image.Height * scale)) / 2.0);
+            height = (int)(image.Height * scale);
+            width = (int)(image.Width * scale);
+            x = (int)((maximumWidth - image.Width * scale) / 2.0);
+            y = (int)((maximumHeight - image.Height * scale) / 2.0);
 
             DC.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
             DC.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
@@ -176,14 +176,11 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
             // The view is enabled before the report is opened, so it stays enabled even if opening
             // fails.
             this.IsEnableView = true;
-            ProcessStartInfo ProcessStartInfo1 = new ProcessStartInfo();
-            string reportPath = theApp.ProgramDirectory;
-            reportPath = reportPath + "\\frpReport.rtf";
-            ProcessStartInfo1.FileName = reportPath;
+            string reportPath = theApp.ProgramDirectory + "\\frpReport.rtf";
             try
             {
                 // The .rtf file is opened through its shell file association.
-                Process.Start(ProcessStartInfo1.FileName);
+                Process.Start(reportPath);
             }
             catch (Exception)
             {

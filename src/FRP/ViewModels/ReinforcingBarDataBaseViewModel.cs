@@ -178,7 +178,7 @@ namespace FRPDesign_Demo.UI.FRP.ViewModels
                 // first, so when it cannot be read the database file is left as it was.
                 if (File.Exists(theApp.strRebarDataBaseFile))
                 {
-                    using (StreamReader stream = File.OpenText(Application.StartupPath.ToString()+"\\DefaultRebar.dat"))
+                    using (StreamReader stream = File.OpenText(Application.StartupPath+"\\DefaultRebar.dat"))
                     {
                         File.Delete(theApp.strRebarDataBaseFile);
 
